@@ -119,7 +119,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridControl GridControl
         {
             get { return gridControl; }
-            set { gridControl = value; Attach(value.Grid); }
+            set { if (gridControl != value) Attach((gridControl = value).Grid); }
         }
         public event KeyEventHandler KeyDown;
         public event EventHandler DoubleClick;

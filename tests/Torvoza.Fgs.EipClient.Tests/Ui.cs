@@ -10,6 +10,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Torvoza.Common;
+using Torvoza.Controls;
 using Torvoza.Eip;
 using Xunit;
 
@@ -82,11 +83,22 @@ namespace Torvoza.Fgs.EipClient.Tests
         public static void OnDialog<T>(Action<T> act) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            T seen = null;
+            bool done = false;
             timer.Tick += (s, e) =>
             {
+                if (done)
+                {
+                    timer.Stop();
+                    return;
+                }
                 T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
+                if (dialog == null || dialog != seen)
+                {
+                    seen = dialog;
+                    return;
+                }
+                done = true;
                 act(dialog);
             };
             timer.Start();
@@ -108,6 +120,74 @@ namespace Torvoza.Fgs.EipClient.Tests
             grid.EditingControl.Text = text;
             grid.EndEdit();
             Pump();
+        }
+
+        static object Invoke(object owner, string method, params object[] args)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
+                if (info != null) return info.Invoke(owner, args);
+            }
+            throw new MissingMethodException(method);
+        }
+
+        /// <summary>
+        /// Opens the supplier selector and double-clicks the supplier's row.
+        /// </summary>
+        public static void ChooseSupplier(Form form, string supplyNo)
+        {
+            OnDialog<GridViewerForm>(d =>
+            {
+                DataGridView grid = (DataGridView)d.Controls[0];
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == supplyNo).Cells[0];
+                Invoke(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, grid.CurrentCell.RowIndex));
+            });
+            Invoke(Get<SelectControl>(form, "bteSupply_No"), "OnButtonClick");
+            Pump();
+        }
+
+        /// <summary>
+        /// Types a barcode (and quantity) into the scan inputer and presses Enter.
+        /// </summary>
+        public static void Scan(Form form, string barcode, int quantity = 1)
+        {
+            BarcodeScan scan = Get<GoodsIntegrateInputer>(form, "goodsIntegrateInputer1").barcodeScan1;
+            Get<NumericUpDown>(scan, "numQuantity").Value = quantity;
+            TextBox box = Get<TextBox>(scan, "txtBarcode");
+            box.Text = barcode;
+            Invoke(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            Pump();
+        }
+
+        public static void DoubleClick(GridView view, string field)
+        {
+            DataGridView grid = Grid(view);
+            grid.CurrentCell = grid.CurrentRow.Cells.Cast<DataGridViewCell>().First(c => c.OwningColumn.DataPropertyName == field);
+            Invoke(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
+            Pump();
+        }
+
+        /// <summary>
+        /// New bill of the supplier with the scanned labels, saved; returns its 单号.
+        /// </summary>
+        public static string NewBill(Form form, string supplyNo, params string[] barcodes)
+        {
+            Click(form, "新增");
+            ChooseSupplier(form, supplyNo);
+            foreach (string barcode in barcodes) Scan(form, barcode);
+            Click(form, "保存");
+            return Get<TextEdit>(form, "txtBackID").Text;
+        }
+
+        public static DataTable Db(string sql)
+        {
+            using (MySqlConnector.MySqlConnection conn = new MySqlConnector.MySqlConnection(ConfigurationManager.ConnectionStrings["eip"].ConnectionString))
+            {
+                DataTable dt = new DataTable();
+                new MySqlConnector.MySqlDataAdapter(sql, conn).Fill(dt);
+                return dt;
+            }
         }
 
         public static void Query(Form form, string billId)

@@ -1,10 +1,10 @@
-using System;
 using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
+using Torvoza.Core;
 
 namespace Torvoza.Controls
 {
@@ -40,7 +40,7 @@ namespace Torvoza.Controls
         protected override bool CanEdit(GridColumn column, DataRow row)
         {
             return base.CanEdit(column, row) || (OptionsBehavior.Editable && AllowAddRow && row != null
-                && row.RowState == DataRowState.Added && row[column.FieldName] is DBNull);
+                && row.RowState == DataRowState.Added && ConvertService.ConvertToString(row[column.FieldName]) == "");
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

@@ -35,7 +35,7 @@ namespace Torvoza.Eip
             using (SizeDetailForm form = new SizeDetailForm(goods, sizes, goodsDetailId) { ViewState = status })
             {
                 OpenSizeDetailFormEvent?.Invoke(this, new CommonCustomerEventArgs { Value = form });
-                if (form.ShowDialog() != DialogResult.OK) return false;
+                if (form.ShowDialog(goodsView.GridControl.FindForm()) != DialogResult.OK) return false;
             }
             BusinessCommon.BillShowDetail(goodsView, sizeView, goodsDetailId);
             return true;
