@@ -31,10 +31,11 @@ CREATE TABLE FindReport (ModuleID VARCHAR(80) PRIMARY KEY, ListSql TEXT);
 CREATE TABLE GridLayout (FormName VARCHAR(60), UserID VARCHAR(20), ViewName VARCHAR(60), Layout TEXT, PRIMARY KEY (FormName, UserID, ViewName));
 
 INSERT INTO FindReport VALUES ('Torvoza.Fgs.DAL.ScBackfactoryFind', 'SELECT m.BackID AS 单号, m.Manual_ID AS 手工单号, m.Supply_No AS 供应商编号, m.Back_Date AS 日期, m.Posted AS `单据状态#审核` FROM ScBackFactory m');
-INSERT INTO Users VALUES ('001', '管理员');
+INSERT INTO Users VALUES ('001', '管理员'), ('002', '仓管员');
 INSERT INTO UserRight VALUES ('001', 'ScBackfactory', 'New'), ('001', 'ScBackfactory', 'Modify'), ('001', 'ScBackfactory', 'Delete'),
   ('001', 'ScBackfactory', 'Post'), ('001', 'ScBackfactory', 'Print'), ('001', 'ScBackfactory', 'Export'),
-  ('001', 'ScBackfactory', 'Barcode'), ('001', 'ScBackfactory', 'jzScBackfactory'), ('001', 'ScBackfactory', 'DpPrice'), ('001', 'ScBackfactory', 'UnitPrice');
+  ('001', 'ScBackfactory', 'Barcode'), ('001', 'ScBackfactory', 'jzScBackfactory'), ('001', 'ScBackfactory', 'DpPrice'), ('001', 'ScBackfactory', 'UnitPrice'),
+  ('002', 'ScBackfactory', 'New'), ('002', 'ScBackfactory', 'Modify');
 INSERT INTO Options VALUES ('MaxSizeCount', '10'), ('FindFromServerOfLocalNoHave', '0'), ('UseGoodsLabel', '1'), ('PurchasePriceDecimal', '2');
 INSERT INTO Supplier VALUES ('S001', '华美', '华美制衣厂', '王强', '020-81234567', '广州市白云区', '2026-01-01'),
   ('S002', '东方', '东方服饰有限公司', '李梅', '0571-87654321', '杭州市余杭区', '2026-01-01');
