@@ -188,19 +188,15 @@ namespace Torvoza.Eip
             string mergeSizeClass, bool b5, string labelStatus, string supplyNo)
         {
             DataSet ds = new DataSet();
+            DataTable labels = ds.Tables.Add("Table");
+            labels.Merge(DbHelper.Query(Generic.LabelSql + "WHERE 1 = 0"));
+            labels.Columns["Quantity"].DataType = typeof(int);
             DataTable error = ErrorTable(ds);
             foreach (DataRow dr in dsFile.Tables["ErrorInfo"].Rows) error.ImportRow(dr);
-            DataTable labels = null;
             foreach (DataRow dr in dsFile.Tables["Table"].Rows)
             {
                 string barcode = (string)dr["Barcode"];
                 DataTable dt = DbHelper.Query(Generic.LabelSql + "WHERE l.Barcode = @p0", barcode);
-                if (labels == null)
-                {
-                    labels = dt.Clone();
-                    labels.TableName = "Table";
-                    labels.Columns["Quantity"].DataType = typeof(int);
-                }
                 string message = dt.Rows.Count == 0 ? "条码不存在"
                     : ConvertService.ConvertToString(dt.Rows[0]["Status"]) != labelStatus ? "标签状态不符"
                     : ConvertService.ConvertToString(dt.Rows[0]["Supply_No"]) != supplyNo ? "非本供应商货品"
@@ -213,7 +209,6 @@ namespace Torvoza.Eip
                 dt.Rows[0]["Quantity"] = dr["Quantity"];
                 labels.ImportRow(dt.Rows[0]);
             }
-            ds.Tables.Add(labels ?? new DataTable("Table"));
             return ds;
         }
 
