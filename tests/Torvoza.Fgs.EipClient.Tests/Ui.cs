@@ -92,7 +92,7 @@ namespace Torvoza.Fgs.EipClient.Tests
                     timer.Stop();
                     return;
                 }
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
                 if (dialog == null || dialog != seen)
                 {
                     seen = dialog;
@@ -122,7 +122,7 @@ namespace Torvoza.Fgs.EipClient.Tests
             Pump();
         }
 
-        static object Invoke(object owner, string method, params object[] args)
+        public static object Invoke(object owner, string method, params object[] args)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
             {

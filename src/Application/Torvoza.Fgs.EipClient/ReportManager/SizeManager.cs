@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -11,7 +10,7 @@ using Torvoza.Eip;
 namespace ReportManager
 {
     /// <summary>
-    /// 报表预览: 按报表文件(标题、表头字段、明细列)排出打印数据, 以打印预览显示
+    /// 报表预览: 按报表文件(标题、表头字段、明细列)把打印数据排成页, 在预览窗体中显示
     /// </summary>
     public static class SizeManager
     {
@@ -30,38 +29,40 @@ namespace ReportManager
             List<string[]> rows = new List<string[]>();
             if (main.Rows.Count > 0)
             {
-                rows.Add(header.Elements("Field").Select(f => f.Attribute("Caption").Value + ": " + Format(main.Rows[0][f.Attribute("Name").Value])).ToArray());
+                string[] fields = header.Elements("Field").Select(f => f.Attribute("Caption").Value + ": " + Format(main.Rows[0][f.Attribute("Name").Value])).ToArray();
+                for (int i = 0; i < fields.Length; i += 3) rows.Add(fields.Skip(i).Take(3).ToArray());
             }
             rows.Add(detail.Elements("Field").Select(f => f.Attribute("Caption").Value).ToArray());
             foreach (DataRow dr in ds.Tables[(string)detail.Attribute("Table")].Rows)
             {
                 rows.Add(detail.Elements("Field").Select(f => Format(dr[f.Attribute("Name").Value])).ToArray());
             }
-            PrintDocument document = new PrintDocument { DocumentName = (string)report.Attribute("Title") };
-            int next = 0;
-            document.BeginPrint += (s, e) => next = 0;
-            document.PrintPage += (s, e) =>
+            string title = (string)report.Attribute("Title");
+            using (Form preview = new Form { Text = title + " - 打印预览", Size = new Size(860, 700), StartPosition = FormStartPosition.CenterParent })
             {
-                using (Font titleFont = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
-                using (Font font = new Font(FontFamily.GenericSansSerif, 9))
+                FlowLayoutPanel pages = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.Gray };
+                for (int next = 0; next == 0 || next < rows.Count;)
                 {
-                    Rectangle area = e.MarginBounds;
-                    e.Graphics.DrawString(document.DocumentName, titleFont, Brushes.Black, area.Left + area.Width / 2 - 60, area.Top);
-                    float y = area.Top + 40;
-                    for (; next < rows.Count && y < area.Bottom; next++, y += font.Height + 6)
+                    Bitmap page = new Bitmap(794, 1123);
+                    using (Graphics g = Graphics.FromImage(page))
+                    using (Font titleFont = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
+                    using (Font font = new Font(FontFamily.GenericSansSerif, 9))
                     {
-                        float width = (float)area.Width / rows[next].Length;
-                        for (int i = 0; i < rows[next].Length; i++)
+                        g.Clear(Color.White);
+                        g.DrawString(title, titleFont, Brushes.Black, 340, 60);
+                        for (float y = 110; next < rows.Count && y < 1060; next++, y += font.Height + 6)
                         {
-                            e.Graphics.DrawString(rows[next][i], font, Brushes.Black, new RectangleF(area.Left + i * width, y, width, font.Height + 4));
+                            float width = 700f / rows[next].Length;
+                            for (int i = 0; i < rows[next].Length; i++)
+                            {
+                                g.DrawString(rows[next][i], font, Brushes.Black, new RectangleF(47 + i * width, y, width, font.Height + 4));
+                            }
                         }
                     }
-                    e.HasMorePages = next < rows.Count;
+                    pages.Controls.Add(new PictureBox { Image = page, Size = page.Size, Margin = new Padding(10) });
                 }
-            };
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = document, Width = 800, Height = 600 })
-            {
-                dialog.ShowDialog();
+                preview.Controls.Add(pages);
+                preview.ShowDialog();
             }
         }
 
