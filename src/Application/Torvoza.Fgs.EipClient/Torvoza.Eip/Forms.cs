@@ -115,7 +115,9 @@ namespace Torvoza.Eip
             Size = new Size(380, 160);
             StartPosition = FormStartPosition.CenterParent;
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
-            buttons.Controls.Add(new Button { Text = "取消", DialogResult = DialogResult.Cancel });
+            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
+            buttons.Controls.Add(cancel);
+            CancelButton = cancel;
             buttons.Controls.Add(new Button { Text = "记账", DialogResult = DialogResult.No });
             buttons.Controls.Add(new Button { Text = "修改价格", DialogResult = DialogResult.Yes });
             Controls.Add(new Label { Text = text, Dock = DockStyle.Fill, Padding = new Padding(10) });
