@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Torvoza.Eip
 {
     /// <summary>
-    /// 网格查看窗体; 双击或回车选择一行
+    /// 网格查看窗体; 双击或回车选择一行, Esc 关闭
     /// </summary>
     public class GridViewerForm : Form
     {
@@ -21,7 +21,12 @@ namespace Torvoza.Eip
             StartPosition = FormStartPosition.CenterParent;
             grid.DataSource = dt;
             grid.CellDoubleClick += (s, e) => Choose();
-            grid.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; Choose(); } };
+            grid.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter) Choose();
+                else if (e.KeyCode == Keys.Escape) Close();
+                e.Handled = e.KeyCode == Keys.Enter;
+            };
             Controls.Add(grid);
         }
 
