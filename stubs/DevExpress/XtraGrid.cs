@@ -136,7 +136,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (!grid.IsCurrentCellInEditMode) return;
                 BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
                 ValidatingEditor?.Invoke(this, args);
-                validated = args.Valid ? args.Value : grid[e.ColumnIndex, e.RowIndex].Value;
+                validated = !args.Valid ? grid[e.ColumnIndex, e.RowIndex].Value : Equals(args.Value, e.FormattedValue) ? null : args.Value;
             };
             grid.CellEndEdit += (s, e) =>
             {
