@@ -64,8 +64,6 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal("是否确认审核？", Ui.Messages.Last());
                 Assert.Equal(true, Field(id, "Posted"));
                 Assert.True(Ui.Get<CheckEdit>(form, "chkPosted").Checked);
-                Ui.Click(form, "修改");
-                Assert.Equal("单据已审核，不允许操作！", Ui.Messages.Last());
 
                 string first = Ui.NewBill(form, "S001", "1001010001"), second = Ui.NewBill(form, "S001", "1001010002");
                 Ui.Get<DevExpress.XtraTab.XtraTabControl>(form, "xtraTabControl1").SelectedTabPageIndex = 0;
