@@ -5,7 +5,6 @@ CREATE USER IF NOT EXISTS 'eip'@'localhost' IDENTIFIED BY 'eip';
 GRANT ALL ON eip.* TO 'eip'@'localhost';
 USE eip;
 
-CREATE TABLE Users (UserID VARCHAR(20) PRIMARY KEY, UserName VARCHAR(40));
 CREATE TABLE UserRight (UserID VARCHAR(20), ModuleID VARCHAR(40), RightCode VARCHAR(40), PRIMARY KEY (UserID, ModuleID, RightCode));
 CREATE TABLE Options (OptionKey VARCHAR(60) PRIMARY KEY, OptionValue VARCHAR(200));
 CREATE TABLE Supplier (Supply_No VARCHAR(20) PRIMARY KEY, Supply_Abv VARCHAR(40), Supply_Name VARCHAR(100),
@@ -31,7 +30,6 @@ CREATE TABLE FindReport (ModuleID VARCHAR(80) PRIMARY KEY, ListSql TEXT);
 CREATE TABLE GridLayout (FormName VARCHAR(60), UserID VARCHAR(20), ViewName VARCHAR(60), Layout TEXT, PRIMARY KEY (FormName, UserID, ViewName));
 
 INSERT INTO FindReport VALUES ('Torvoza.Fgs.DAL.ScBackfactoryFind', 'SELECT m.BackID AS 单号, m.Manual_ID AS 手工单号, m.Supply_No AS 供应商编号, m.Back_Date AS 日期, m.Posted AS `单据状态#审核` FROM ScBackFactory m');
-INSERT INTO Users VALUES ('001', '管理员'), ('002', '仓管员');
 INSERT INTO UserRight VALUES ('001', 'ScBackfactory', 'New'), ('001', 'ScBackfactory', 'Modify'), ('001', 'ScBackfactory', 'Delete'),
   ('001', 'ScBackfactory', 'Post'), ('001', 'ScBackfactory', 'Print'), ('001', 'ScBackfactory', 'Export'),
   ('001', 'ScBackfactory', 'Barcode'), ('001', 'ScBackfactory', 'jzScBackfactory'), ('001', 'ScBackfactory', 'DpPrice'), ('001', 'ScBackfactory', 'UnitPrice'),

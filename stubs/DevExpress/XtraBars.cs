@@ -9,11 +9,7 @@ namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always, Never }
 
-    public class ItemClickEventArgs : EventArgs
-    {
-        public ItemClickEventArgs(BarItem item) { Item = item; }
-        public BarItem Item { get; }
-    }
+    public class ItemClickEventArgs : EventArgs { }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
@@ -28,7 +24,7 @@ namespace DevExpress.XtraBars
         public bool Enabled { get { return enabled; } set { enabled = value; Sync(); } }
         public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; Sync(); } }
         public Image Glyph { get; set; }
-        public void PerformClick() { if (Enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this)); }
+        public void PerformClick() { if (Enabled) ItemClick?.Invoke(this, new ItemClickEventArgs()); }
         void Sync() { foreach (BarItemLink link in Links) link.Sync(); }
     }
 

@@ -11,8 +11,8 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
+    public enum SplitPanelVisibility { Both, Panel1 }
+    public enum SplitFixedPanel { None, Panel2 }
     public enum ImageLocation { Default, MiddleCenter }
 
     public static class XtraMessageBox
@@ -104,9 +104,8 @@ namespace DevExpress.XtraEditors
             };
         }
         public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
-        public event EventHandler ButtonClick;
         protected override RepositoryItem CreateProperties() { return new RepositoryItemButtonEdit(); }
-        protected virtual void OnButtonClick() { if (!Properties.ReadOnly) ButtonClick?.Invoke(this, EventArgs.Empty); }
+        protected virtual void OnButtonClick() { }
         protected internal override void OnPropertiesChanged() { base.OnPropertiesChanged(); button.Enabled = !Properties.ReadOnly; }
     }
 
@@ -230,8 +229,8 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Glyph, Combo, Ellipsis }
-    public enum EditValueChangedFiringMode { Default, Buffered }
+    public enum ButtonPredefines { Glyph, Combo }
+    public enum EditValueChangedFiringMode { Default }
     public enum StringId { None }
 
     public class EditorButton
@@ -253,7 +252,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public BaseContainerValidateEditorEventArgs(object value) { Value = value; }
         public object Value { get; set; }
-        public bool Valid { get; set; } = true;
     }
 
     public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);

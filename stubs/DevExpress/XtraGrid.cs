@@ -97,7 +97,6 @@ namespace DevExpress.XtraGrid.Columns
         {
             return List.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
         }
-        public int Count { get { return List.Count; } }
         public IEnumerator<GridColumn> GetEnumerator() { return List.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return List.GetEnumerator(); }
     }
@@ -136,7 +135,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (!grid.IsCurrentCellInEditMode) return;
                 BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
                 ValidatingEditor?.Invoke(this, args);
-                validated = !args.Valid ? grid[e.ColumnIndex, e.RowIndex].Value : Equals(args.Value, e.FormattedValue) ? null : args.Value;
+                validated = Equals(args.Value, e.FormattedValue) ? null : args.Value;
             };
             grid.CellEndEdit += (s, e) =>
             {

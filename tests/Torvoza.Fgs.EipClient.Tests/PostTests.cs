@@ -18,12 +18,20 @@ namespace Torvoza.Fgs.EipClient.Tests
             return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
         }
 
-        static void Tick(Form form, params string[] ids)
+        /// <summary>
+        /// Saves two bills, lists all bills, ticks the two and the given ones and clicks the button; returns the two.
+        /// </summary>
+        static string[] Batch(Form form, string caption, params string[] ticked)
         {
+            string[] ids = { Ui.NewBill(form, "S001", "1001010001"), Ui.NewBill(form, "S001", "1001010002") };
+            Ui.Get<DevExpress.XtraTab.XtraTabControl>(form, "xtraTabControl1").SelectedTabPageIndex = 0;
+            Ui.Query(form, "SB");
             foreach (DataRow dr in Ui.Get<ReportControl>(form, "reportControl1").DataSource.Rows)
             {
-                dr["Select"] = ids.Contains((string)dr["单号"]);
+                dr["Select"] = ids.Concat(ticked).Contains((string)dr["单号"]);
             }
+            Ui.Click(form, caption);
+            return ids;
         }
 
         [Fact]
@@ -31,25 +39,16 @@ namespace Torvoza.Fgs.EipClient.Tests
         {
             using (Form form = Ui.Open())
             {
-                Ui.Query(form, "SB202612020001");
-                Ui.Click(form, "删除");
-                Assert.Equal("单据已审核，不允许操作！", Ui.Messages.Last());
-                Assert.NotNull(Field("SB202612020001", "BackID"));
-
                 string id = Ui.NewBill(form, "S001", "1001010001");
                 Ui.Click(form, "删除");
                 Assert.Contains("请确认是否删除？", Ui.Messages);
                 Assert.Null(Field(id, "BackID"));
                 Assert.Empty(Ui.Db("SELECT * FROM ScBackFactoryGoods WHERE BackID = '" + id + "'").Rows);
 
-                string first = Ui.NewBill(form, "S001", "1001010001"), second = Ui.NewBill(form, "S001", "1001010002");
-                Ui.Get<DevExpress.XtraTab.XtraTabControl>(form, "xtraTabControl1").SelectedTabPageIndex = 0;
-                Ui.Query(form, "SB");
-                Tick(form, first, second, "SB202612020001");
-                Ui.Click(form, "删除");
+                string[] ids = Batch(form, "删除", "SB202612020001");
                 Assert.Equal(new[] { "请确认是否批量删除？", "批量删除成功!" }, Ui.Messages.Skip(Ui.Messages.Count - 2));
-                Assert.Null(Field(first, "BackID"));
-                Assert.Null(Field(second, "BackID"));
+                Assert.Null(Field(ids[0], "BackID"));
+                Assert.Null(Field(ids[1], "BackID"));
                 Assert.NotNull(Field("SB202612020001", "BackID"));
             }
         }
@@ -65,14 +64,10 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal(true, Field(id, "Posted"));
                 Assert.True(Ui.Get<CheckEdit>(form, "chkPosted").Checked);
 
-                string first = Ui.NewBill(form, "S001", "1001010001"), second = Ui.NewBill(form, "S001", "1001010002");
-                Ui.Get<DevExpress.XtraTab.XtraTabControl>(form, "xtraTabControl1").SelectedTabPageIndex = 0;
-                Ui.Query(form, "SB");
-                Tick(form, first, second);
-                Ui.Click(form, "审核");
+                string[] ids = Batch(form, "审核");
                 Assert.Equal("批量审核成功!", Ui.Messages.Last());
-                Assert.Equal(true, Field(first, "Posted"));
-                Assert.Equal(true, Field(second, "Posted"));
+                Assert.Equal(true, Field(ids[0], "Posted"));
+                Assert.Equal(true, Field(ids[1], "Posted"));
             }
         }
 

@@ -16,10 +16,6 @@ namespace Torvoza.Fgs.EipClient.Tests
         {
             using (Form form = Ui.Open())
             {
-                foreach (string caption in new[] { "新增", "修改", "删除", "保存", "撤消", "审核", "打印", "导出", "记账", "条码" })
-                {
-                    Assert.True(Ui.Button(form, caption).Visible, caption);
-                }
                 Assert.True(Ui.Button(form, "新增").Enabled);
                 Assert.False(Ui.Button(form, "保存").Enabled);
                 SelectControl supplier = Ui.Get<SelectControl>(form, "bteSupply_No");

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using Torvoza.Common;
 using Torvoza.Controls;
-using Torvoza.Core;
 
 namespace Torvoza.Eip
 {
