@@ -33,9 +33,11 @@ namespace DevExpress.XtraGrid
             get { return dataSource; }
             set
             {
-                if (dataSource == value) return;
-                dataSource = value;
-                (mainView as ColumnView)?.Bind(value as DataTable);
+                if (dataSource != value)
+                {
+                    dataSource = value;
+                    (mainView as ColumnView)?.Bind(value as DataTable);
+                }
                 DataSourceChanged?.Invoke(this, EventArgs.Empty);
             }
         }

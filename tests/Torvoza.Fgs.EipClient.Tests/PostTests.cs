@@ -83,6 +83,8 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal(new[] { "保存", "撤消" }, new[] { "新增", "修改", "删除", "保存", "撤消", "审核", "条码" }.Where(c => Ui.Button(form, c).Enabled));
                 GridView goods = Ui.Get<GridView>(form, "gvGoodsDetail");
                 Assert.Equal(new[] { "UnitPrice" }, goods.Columns.Where(c => c.OptionsColumn.AllowEdit).Select(c => c.FieldName));
+                Assert.Equal(new[] { true, true, true, false, false }, new[] { "txtManual_ID", "txtRemark", "bteSupply_No", "deBack_Date" }
+                    .Select(n => Ui.Get<BaseEdit>(form, n).Properties.ReadOnly).Concat(new[] { Ui.Get<GoodsIntegrateInputer>(form, "goodsIntegrateInputer1").barcodeScan1.Enabled }));
                 Ui.Type(goods, "UnitPrice", "66.6");
                 Ui.Click(form, "保存");
                 Assert.Equal(66.6m, Ui.Db("SELECT UnitPrice FROM ScBackFactoryGoods WHERE BackID = '" + id + "'").Rows[0][0]);
@@ -93,6 +95,41 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal(true, Field(id, "JiZhang"));
                 Ui.Click(form, "修改");
                 Assert.Equal("单据已记账，不允许修改！", Ui.Messages.Last());
+            }
+        }
+
+        [Fact]
+        public void AChargedBillIsNotChargedAgainNorPostedOrDeletedInABatch()
+        {
+            using (Form form = Ui.Open())
+            {
+                string id = Ui.NewBill(form, "S001", "1001020003");
+                Ui.OnDialog<ChargeMessageBoxForm>(d => d.DialogResult = DialogResult.No);
+                Ui.Click(form, "记账");
+                Assert.False(Ui.Button(form, "记账").Enabled);
+                Batch(form, "审核", id);
+                Batch(form, "删除", id);
+                Assert.Equal(false, Field(id, "Posted"));
+            }
+        }
+
+        [Fact]
+        public void GoodsGridRulesEndWithTheChargeModifyOrScanThatSetThem()
+        {
+            using (Form form = Ui.Open())
+            {
+                Ui.NewBill(form, "S001", "1001010001");
+                Ui.OnDialog<ChargeMessageBoxForm>(d => d.DialogResult = DialogResult.Yes);
+                Ui.Click(form, "记账");
+                Ui.Click(form, "撤消");
+                Ui.Click(form, "修改");
+                GridView goods = Ui.Get<GridView>(form, "gvGoodsDetail");
+                Assert.Equal(new[] { "UnitPrice", "RepairDays", "Explain" }, goods.Columns.Where(c => c.OptionsColumn.AllowEdit).Select(c => c.FieldName));
+                Ui.Click(form, "撤消");
+                Ui.Click(form, "新增");
+                Ui.ChooseSupplier(form, "S001");
+                Ui.Type(goods, "Goods_No", "G1001");
+                Assert.Equal("G1001", goods.GetFocusedRowCellValue("Goods_No"));
             }
         }
 

@@ -16,8 +16,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         {
             using (Form form = Ui.Open())
             {
-                Assert.True(Ui.Button(form, "新增").Enabled);
-                Assert.False(Ui.Button(form, "保存").Enabled);
+                Assert.Equal(new[] { "新增" }, new[] { "新增", "修改", "删除", "保存", "撤消", "审核", "打印", "导出", "记账", "条码" }.Where(c => Ui.Button(form, c).Enabled));
                 SelectControl supplier = Ui.Get<SelectControl>(form, "bteSupply_No");
                 for (int i = 0; i < 100 && supplier.DataSource == null; i++) Ui.Pump();
                 Assert.Equal(new[] { "S001", "S002" }, ((DataTable)supplier.DataSource).Rows.Cast<DataRow>().Select(r => r["Supply_No"]));
@@ -40,6 +39,7 @@ namespace Torvoza.Fgs.EipClient.Tests
 
                 Ui.Query(form, "NO-SUCH-BILL");
                 Assert.Empty(Ui.Get<ReportControl>(form, "reportControl1").DataSource.Rows);
+                Assert.False(Ui.Button(form, "修改").Enabled || Ui.Button(form, "打印").Enabled);
             }
         }
     }

@@ -38,7 +38,7 @@ namespace ReportManager
                 rows.Add(detail.Elements("Field").Select(f => Format(dr[f.Attribute("Name").Value])).ToArray());
             }
             string title = (string)report.Attribute("Title");
-            using (Form preview = new Form { Text = title + " - 打印预览", Size = new Size(860, 700), StartPosition = FormStartPosition.CenterParent })
+            using (Form preview = new Form { Text = title + " - 打印预览", Size = new Size(860, 700), StartPosition = FormStartPosition.CenterScreen })
             {
                 FlowLayoutPanel pages = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.Gray };
                 for (int next = 0; next == 0 || next < rows.Count;)

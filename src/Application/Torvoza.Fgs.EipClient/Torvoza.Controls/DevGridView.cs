@@ -39,7 +39,7 @@ namespace Torvoza.Controls
         /// </summary>
         protected override bool CanEdit(GridColumn column, DataRow row)
         {
-            return base.CanEdit(column, row) || (OptionsBehavior.Editable && AllowAddRow && row != null
+            return base.CanEdit(column, row) || (OptionsBehavior.Editable && row != null
                 && row.RowState == DataRowState.Added && ConvertService.ConvertToString(row[column.FieldName]) == "");
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Torvoza.Common;
@@ -40,6 +41,11 @@ namespace Torvoza.Controls
         /// 状态栏项(操作员、日期)
         /// </summary>
         public List<BarItem> StatusItems { get; } = new List<BarItem>();
+
+        /// <summary>
+        /// 显示的单据主表: 无单据时不能修改、删除、审核、打印、导出、记账; 已记账时不能再记账
+        /// </summary>
+        public DataTable MainTable { get; set; }
 
         public void InitToolbarNormal()
         {
@@ -88,10 +94,13 @@ namespace Torvoza.Controls
         /// </summary>
         public void SetBarItemStatus(EditStatus status)
         {
+            DataRow bill = MainTable == null || MainTable.Rows.Count == 0 ? null : MainTable.Rows[0];
             foreach (KeyValuePair<ToolbarItems, BarItem> pair in items)
             {
                 bool editItem = pair.Key == ToolbarItems.Save || pair.Key == ToolbarItems.Cancel || pair.Key == ToolbarItems.Barcode;
-                pair.Value.Enabled = !denied.Contains(pair.Key) && editItem == (status != EditStatus.View);
+                bool billItem = bill != null && !(pair.Key == ToolbarItems.Charge && Equals(bill["JiZhang"], true));
+                pair.Value.Enabled = !denied.Contains(pair.Key) && editItem == (status != EditStatus.View)
+                    && (editItem || pair.Key == ToolbarItems.New || billItem);
             }
         }
 

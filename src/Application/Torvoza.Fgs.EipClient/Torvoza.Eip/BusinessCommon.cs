@@ -301,6 +301,8 @@ namespace Torvoza.Eip
         {
             string[,] fields = { { "操作员", "Operator", "Operate_Date" }, { "修改人", "Modifier", "Modify_Date" }, { "记账人", "JzOperator", "Jz_Date" } };
             DataRow dr = main.Rows.Count > 0 ? main.Rows[0] : null;
+            manager.MainTable = main;
+            manager.SetBarItemStatus(status);
             for (int i = 0; i < manager.StatusItems.Count; i++)
             {
                 manager.StatusItems[i].Caption = fields[i, 0] + ": " + (dr == null ? "" : dr[fields[i, 1]] + " "

@@ -142,7 +142,7 @@ namespace Torvoza.Fgs.Agent
 
         public static bool IsPosted(string table, string idField, string id)
         {
-            return Convert.ToBoolean(DbHelper.Scalar("SELECT Posted FROM " + table + " WHERE " + idField + " = @p0", id) ?? false);
+            return Convert.ToBoolean(DbHelper.Scalar("SELECT Posted OR JiZhang FROM " + table + " WHERE " + idField + " = @p0", id) ?? false);
         }
     }
 

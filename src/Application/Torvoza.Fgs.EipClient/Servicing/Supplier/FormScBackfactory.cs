@@ -305,6 +305,8 @@ namespace Torvoza.Eip
                 _IsJiZhang = true;
                 ToolbarModify_Click(null, null);
                 _BarManager.SetBarItemStatusChargeModify();
+                GenericCommon.SetControlStatus(tableLayoutPanel2.Controls, false, new Control[] { chkPosted });
+                goodsIntegrateInputer1.SetControlStatus(false);
                 this.deBack_Date.Properties.ReadOnly = false;
                 foreach (GridColumn dc in this.gvGoodsDetail.Columns)
                 {
