@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -46,7 +47,10 @@ namespace DevExpress.XtraEditors
             Properties.Owner = this;
             DataBindings.CollectionChanged += (s, e) =>
             {
-                if (e.Element is Binding b) b.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
+                Binding b = e.Element as Binding;
+                if (b == null) return;
+                b.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
+                ((DataTable)b.DataSource).ColumnChanged += (t, c) => b.ReadValue();
             };
         }
         public RepositoryItem Properties { get; }

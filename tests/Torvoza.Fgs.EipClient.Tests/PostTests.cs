@@ -58,7 +58,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         {
             using (Form form = Ui.Open())
             {
-                string id = Ui.NewBill(form, "S001", "1001010001");
+                string id = Ui.NewBill(form, "S001", "1001020003");
                 Ui.Click(form, "审核");
                 Assert.Equal("是否确认审核？", Ui.Messages.Last());
                 Assert.Equal(true, Field(id, "Posted"));
@@ -107,8 +107,8 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Ui.OnDialog<ChargeMessageBoxForm>(d => d.DialogResult = DialogResult.No);
                 Ui.Click(form, "记账");
                 Assert.False(Ui.Button(form, "记账").Enabled);
-                Batch(form, "审核", id);
                 Batch(form, "删除", id);
+                Batch(form, "审核", id);
                 Assert.Equal(false, Field(id, "Posted"));
             }
         }

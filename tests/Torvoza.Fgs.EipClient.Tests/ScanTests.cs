@@ -2,9 +2,11 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using Torvoza.Eip;
+using Torvoza.Report.Core;
 using Xunit;
 
 namespace Torvoza.Fgs.EipClient.Tests
@@ -18,6 +20,25 @@ namespace Torvoza.Fgs.EipClient.Tests
             return Ui.Get<LabelViewer>(form, "labelViewer1");
         }
 
+        /// <summary>
+        /// Reads the lines as a data-collector file into the bill; returns the messages of the error grid, which must show.
+        /// </summary>
+        static string[] ReadFile(Form form, params string[] lines)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, lines);
+            BusinessCommon.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
+            DataTable errors = null;
+            Ui.OnDialog<GridViewerForm>(d => { errors = (DataTable)((DataGridView)d.Controls[0]).DataSource; d.DialogResult = DialogResult.OK; });
+            Ui.Click(form, "条码");
+            return errors.Rows.Cast<DataRow>().Select(r => (string)r["Message"]).ToArray();
+        }
+
+        static object[] Goods(Form form, string field)
+        {
+            return ((DataTable)Ui.Get<GridView>(form, "gvGoodsDetail").GridControl.DataSource).Select("Goods_No <> ''").Select(r => r[field]).ToArray();
+        }
+
         [Fact]
         public void J9_ScanAddsAndNegativeScanRemovesALabelOfTheSupplier()
         {
@@ -28,7 +49,7 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal("请选择供应商！", Ui.Messages.Last());
                 Ui.ChooseSupplier(form, "S001");
                 foreach (string[] refused in new[] { new[] { "999", "条码[999]不存在！" }, new[] { "1002030005", "标签[1002030005]状态不符，不能扫描！" },
-                    new[] { "2001030006", "货品[G2001]不属于供应商[S001]！" } })
+                    new[] { "2002010007", "货品[G2002]不属于供应商[S001]！" } })
                 {
                     Ui.Scan(form, refused[0]);
                     Assert.Equal(refused[1], Ui.Messages.Last());
@@ -47,51 +68,84 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Ui.Scan(form, "1001010001", -1);
                 Assert.Equal(0m, System.Convert.ToDecimal(goods.GetFocusedRowCellValue("Quantity")));
                 Assert.Empty(Labels(form).DataSource.Rows);
+                Ui.Scan(form, "1001010001");
+                Assert.Single(Labels(form).DataSource.Rows);
             }
         }
 
         [Fact]
-        public void J10_BarcodeFileAddsLinesAndListsTheBadOnes()
+        public void J10_BarcodeFileAddsTheGoodLinesAndListsTheOthers()
         {
             using (Form form = Ui.Open())
             {
-                string file = Path.GetTempFileName();
-                File.WriteAllLines(file, new[] { "1001010001,1", "1001020003,1", "bad line", "999,1" });
-                Torvoza.Eip.BusinessCommon.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
                 Ui.Click(form, "新增");
                 Ui.ChooseSupplier(form, "S001");
-                DataTable errors = null;
-                Ui.OnDialog<GridViewerForm>(d => { errors = (DataTable)((DataGridView)d.Controls[0]).DataSource; d.DialogResult = DialogResult.OK; });
-                Ui.Click(form, "条码");
-                Assert.Equal(new[] { "格式错误", "条码不存在" }, errors.Rows.Cast<DataRow>().Select(r => r["Message"]));
-                Assert.Equal(2m, System.Convert.ToDecimal(((DataTable)Ui.Get<GridView>(form, "gvGoodsDetail").GridControl.DataSource).Select("Goods_No = 'G1001'")[0]["Quantity"]));
-
-                File.WriteAllLines(file, new[] { "1002030004,1" });
-                Ui.Click(form, "条码");
-                Assert.Equal(new[] { "1002030004" }, Labels(form).DataSource.Rows.Cast<DataRow>().Select(r => r["Barcode"]));
+                Assert.Equal(new[] { "格式错误", "数量为零", "条码不存在", "标签[1001010002]不在本维修退厂单中，不能负扫！", "标签[1002030004]不在本维修退厂单中，不能负扫！" },
+                    ReadFile(form, "1001010001,1", "1001020003,0", "bad line", "999,1", "1001010002,-1", "1002030004,-1"));
+                Assert.Equal(new[] { "1001010001" }, Labels(form).DataSource.Rows.Cast<DataRow>().Select(r => r["Barcode"]));
+                Assert.Equal("数据采集", Ui.Db("SELECT Action FROM OperateLog ORDER BY LogID DESC LIMIT 1").Rows[0][0]);
+                Assert.Equal(new[] { "标签[1001010001]已在本维修退厂单中！" }, ReadFile(form, "1001010001,1"));
+                Assert.Equal(new object[] { 1 }, Goods(form, "Quantity"));
             }
         }
 
         [Fact]
-        public void J11_LabelsAreSavedWithTheBillDeletedAndExported()
+        public void ALabelOnAnotherBillIsRefusedInAScanOrAFile()
         {
             using (Form form = Ui.Open())
             {
-                string id = Ui.NewBill(form, "S001", "1001010001", "1001010002");
-                Assert.Equal(2, Labels(form).DataSource.Rows.Count);
-                Ui.Click(form, "修改");
-                LabelViewer labels = Labels(form);
-                Ui.Grid(labels.gridView1).CurrentCell = Ui.Grid(labels.gridView1).Rows[0].Cells[0];
-                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(Ui.Grid(labels.gridView1), new object[] { new KeyEventArgs(Keys.Delete) });
-                Assert.Equal(1m, System.Convert.ToDecimal(Ui.Get<GridView>(form, "gvGoodsDetail").GetFocusedRowCellValue("Quantity")));
-                Ui.Click(form, "保存");
-                Assert.Equal(new object[] { "1001010002" }, Ui.Db("SELECT Barcode FROM ScBackFactoryLabel WHERE BackID = '" + id + "'").Rows.Cast<DataRow>().Select(r => r[0]));
+                Ui.Click(form, "新增");
+                Ui.ChooseSupplier(form, "S002");
+                Ui.Scan(form, "2001030006");
+                Assert.Equal("标签[2001030006]已在维修退厂单[SB202612020001]中！", Ui.Messages.Last());
+                Assert.Equal(new[] { Ui.Messages.Last() }, ReadFile(form, "2001030006,1"));
+                Assert.Empty(Goods(form, "Goods_No"));
+            }
+        }
 
+        [Fact]
+        public void J11_LabelsKeepTheirQuantitiesAreExportedAndDeletedOnlyWhileEdited()
+        {
+            using (Form form = Ui.Open())
+            {
+                Ui.Click(form, "新增");
+                Ui.ChooseSupplier(form, "S001");
+                Ui.Scan(form, "1001010001");
+                Ui.Scan(form, "1001010002", 3);
+                Ui.Click(form, "保存");
+                string id = Ui.Get<TextEdit>(form, "txtBackID").Text;
+                LabelViewer labels = Labels(form);
+                DataGridView grid = Ui.Grid(labels.gridView1);
+                for (int i = 0; i < 2; i++)
+                {
+                    grid.CurrentCell = grid.Rows[1].Cells[0];
+                    Ui.Invoke(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                    Assert.Equal(new object[] { 4 - 3 * i }, Goods(form, "Quantity"));
+                    Ui.Click(form, "修改");
+                }
+                Ui.Click(form, "保存");
+                Assert.Equal(new object[] { "1001010001" }, Ui.Db("SELECT Barcode FROM ScBackFactoryLabel WHERE BackID = '" + id + "'").Rows.Cast<DataRow>().Select(r => r[0]));
+
+                Ui.Click(form, "修改");
+                Ui.Scan(form, "1001010002", 3);
+                Ui.Click(form, "保存");
                 string file = Path.GetTempFileName();
-                Torvoza.Eip.BusinessCommon.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
+                BusinessCommon.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
                 Ui.MenuClick(form, "导出", "标签导出");
-                Assert.Equal(new[] { "1001010002,1" }, File.ReadAllLines(file));
+                Assert.Equal(new[] { "1001010001,1", "1001010002,3" }, File.ReadAllLines(file));
+            }
+        }
+
+        [Fact]
+        public void LabelsTabShowsTheFocusedBillsLabels()
+        {
+            using (Form form = Ui.Open())
+            {
+                Ui.Query(form, "SB");
+                Labels(form);
+                Ui.NewBill(form, "S002", "2002010007");
+                BusinessCommon.SetGirdViewFocusRow(Ui.Get<ReportControl>(form, "reportControl1").GridView, "单号", "SB202612010001");
+                Assert.Empty(Labels(form).DataSource.Rows);
             }
         }
     }

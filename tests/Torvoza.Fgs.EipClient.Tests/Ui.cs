@@ -28,6 +28,7 @@ namespace Torvoza.Fgs.EipClient.Tests
 
         public static FormScBackfactory Open()
         {
+            Db("DELETE FROM ScBackFactoryLabel WHERE BackID <> 'SB202612020001'");
             Messages.Clear();
             Answer = DialogResult.Yes;
             XtraMessageBox.Answer = text => { Messages.Add(text); return Answer; };
@@ -153,7 +154,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         public static void Scan(Form form, string barcode, int quantity = 1)
         {
             BarcodeScan scan = Get<GoodsIntegrateInputer>(form, "goodsIntegrateInputer1").barcodeScan1;
-            Get<NumericUpDown>(scan, "numQuantity").Value = quantity;
+            Get<NumericUpDown>(scan, "numQuantity").Text = quantity.ToString();
             TextBox box = Get<TextBox>(scan, "txtBarcode");
             box.Text = barcode;
             Invoke(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));

@@ -197,7 +197,8 @@ namespace Torvoza.Eip
             {
                 string barcode = (string)dr["Barcode"];
                 DataTable dt = DbHelper.Query(Generic.LabelSql + "WHERE l.Barcode = @p0", barcode);
-                string message = dt.Rows.Count == 0 ? "条码不存在"
+                string message = (int)dr["Quantity"] == 0 ? "数量为零"
+                    : dt.Rows.Count == 0 ? "条码不存在"
                     : ConvertService.ConvertToString(dt.Rows[0]["Status"]) != labelStatus ? "标签状态不符"
                     : ConvertService.ConvertToString(dt.Rows[0]["Supply_No"]) != supplyNo ? "非本供应商货品"
                     : labels.Select("Barcode = '" + barcode.Replace("'", "''") + "'").Length > 0 ? "条码重复" : null;

@@ -73,7 +73,7 @@ namespace Torvoza.Eip
         public static void DeleteRowsFromGoodsDetail(KeyEventArgs e, DataTable goods, DataTable sizes, string goodsDetailId, LabelViewer labelViewer)
         {
             DataRow label = labelViewer.gridView1.GetFocusedDataRow();
-            if (e.KeyCode != Keys.Delete || label == null) return;
+            if (e.KeyCode != Keys.Delete || label == null || ((FormBillNormalEx)labelViewer.FindForm()).CurrentEditStatus == EditStatus.View) return;
             DataRow negative = labelViewer.DataSource.Clone().Rows.Add(label.ItemArray);
             negative["Quantity"] = -Convert.ToInt32(label["Quantity"]);
             DataRow goodsRow = null, sizeRow = null;

@@ -82,7 +82,7 @@ namespace Torvoza.Eip
         public bool ShowCheckLabelStatusMsg { get; set; } = true;
         public bool IsLabelScan { get; private set; }
         public bool IsByNeatCodeScan { get { return false; } }
-        public int Quantity { get { return (int)numQuantity.Value; } }
+        public int Quantity { get { return (int)ConvertService.ConvertToDecimal(numQuantity.Text); } }
         public string Barcode { get; private set; }
 
         /// <summary>

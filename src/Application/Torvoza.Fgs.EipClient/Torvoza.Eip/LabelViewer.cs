@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using Torvoza.Common;
 using Torvoza.Controls;
+using Torvoza.Fgs.Agent;
 
 namespace Torvoza.Eip
 {
@@ -79,8 +80,20 @@ namespace Torvoza.Eip
             Labels.AcceptChanges();
         }
 
+        /// <summary>
+        /// 采集的标签: 本单不能扫入或扫出的移入出错信息, 其余并入
+        /// </summary>
         public void MergeDataSource(DataSet scan, DataTable goods, DataTable sizes, string goodsDetailId)
         {
+            foreach (DataRow dr in scan.Tables["Table"].Select())
+            {
+                string message = GetLabelError((string)dr["Barcode"], Convert.ToInt32(dr["Quantity"]), "维修退厂单", "");
+                if (message != null)
+                {
+                    scan.Tables["ErrorInfo"].Rows.Add(dr["Barcode"], dr["Quantity"], message);
+                    scan.Tables["Table"].Rows.Remove(dr);
+                }
+            }
             MergeDataSource(scan.Tables["Table"]);
         }
 
@@ -106,18 +119,43 @@ namespace Torvoza.Eip
             return Labels != null && Labels.Rows.Count > 0;
         }
 
+        /// <summary>
+        /// 标签不能扫入(数量为正)或扫出(数量为负)本单时的出错信息, 可以时为 null; 已在其他单据中的标签不能扫入
+        /// </summary>
+        string GetLabelError(string barcode, int quantity, string billType, string billId)
+        {
+            if (quantity < 0)
+            {
+                return Find(barcode) == null ? "标签[" + barcode + "]不在本" + billType + "中，不能负扫！" : null;
+            }
+            if (Find(barcode) != null)
+            {
+                return "标签[" + barcode + "]已在本" + billType + "中！";
+            }
+            object otherBillId = DbHelper.Scalar("SELECT BackID FROM ScBackFactoryLabel WHERE Barcode = @p0 AND BackID <> @p1", barcode, billId);
+            return otherBillId == null ? null : "标签[" + barcode + "]已在" + billType + "[" + otherBillId + "]中！";
+        }
+
+        /// <summary>
+        /// 显示出错信息; 有出错信息时返回 true
+        /// </summary>
+        static bool ShowLabelError(string message)
+        {
+            if (message != null)
+            {
+                BusinessCommon.ShowMessage(message, "");
+            }
+            return message != null;
+        }
+
         public bool IsLabelExist(string barcode, string billType, string billId)
         {
-            if (Find(barcode) == null) return false;
-            BusinessCommon.ShowMessage("标签[" + barcode + "]已在本" + billType + "中！", "");
-            return true;
+            return ShowLabelError(GetLabelError(barcode, 1, billType, billId));
         }
 
         public bool IsLabelCanNegative(string barcode, string billType, string billId)
         {
-            if (Find(barcode) != null) return true;
-            BusinessCommon.ShowMessage("标签[" + barcode + "]不在本" + billType + "中，不能负扫！", "");
-            return false;
+            return !ShowLabelError(GetLabelError(barcode, -1, billType, billId));
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Torvoza.Fgs.Agent
                     exec("DELETE FROM ScBackFactoryLabel WHERE BackID = @p0", new object[] { id });
                     foreach (DataRow l in ds.Tables["GoodsLabel"].Rows)
                     {
-                        exec("INSERT INTO ScBackFactoryLabel (BackID, Barcode) VALUES (@p0, @p1)", new[] { id, l["Barcode"] });
+                        exec("INSERT INTO ScBackFactoryLabel (BackID, Barcode, Quantity) VALUES (@p0, @p1, @p2)", new[] { id, l["Barcode"], l["Quantity"] });
                     }
                 }
             });
@@ -121,12 +121,12 @@ namespace Torvoza.Fgs.Agent
         }
 
         /// <summary>
-        /// 单据的货品标签
+        /// 单据的货品标签及其数量
         /// </summary>
         public static DataSet SelectGoodsLabelDataByID(string id)
         {
             DataSet ds = new DataSet();
-            ds.Tables.Add(DbHelper.Query(Generic.LabelSql + "JOIN ScBackFactoryLabel b ON b.Barcode = l.Barcode WHERE b.BackID = @p0 ORDER BY l.Barcode", id));
+            ds.Tables.Add(DbHelper.Query(Generic.LabelSql.Replace("1 AS Quantity", "b.Quantity") + "JOIN ScBackFactoryLabel b ON b.Barcode = l.Barcode WHERE b.BackID = @p0 ORDER BY l.Barcode", id));
             return ds;
         }
     }

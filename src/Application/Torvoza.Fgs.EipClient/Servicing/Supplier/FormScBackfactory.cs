@@ -357,6 +357,8 @@ namespace Torvoza.Eip
                     }
                     return;
                 }
+                this.labelViewer1.MergeDataSource(dsPWMXBarcode, _DsMain.Tables[GOODDETAILTABLE],
+                    _DsMain.Tables[SIZEDETAIL], GOODSDETAILID);
 
                 DataRow barcordNoRow = null;
                 DataRow drSize = null;
@@ -375,10 +377,7 @@ namespace Torvoza.Eip
                     formGridViewer.FieldListStrings = "Barcode,Quantity,Message";
                     formGridViewer.ShowDialog();
                 }
-                else
                 {
-                    this.labelViewer1.MergeDataSource(dsPWMXBarcode, _DsMain.Tables[GOODDETAILTABLE],
-                        _DsMain.Tables[SIZEDETAIL], GOODSDETAILID);
                     labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), 
                         _DsMain.Tables[GOODDETAILTABLE], _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);
                     foreach (DataRow dr in _DsMain.Tables[GOODDETAILTABLE].Rows)
