@@ -41,7 +41,7 @@ namespace Torvoza.Eip
                 if (value == null) return;
                 LanguageManager.GridViewSetCaption(gridView1, "", new Dictionary<string, string>(AppendFieldList)
                 {
-                    { "Barcode", "条码" }, { "Goods_No", "货号" }, { "Goods_Name", "货品名称" }, { "Color", "颜色" }, { "Long", "内长" }, { "Size", "尺码" }
+                    { "Barcode", "条码" }, { "Goods_No", "货号" }, { "Goods_Name", "货品名称" }, { "Color", "颜色" }, { "Long", "内长" }, { "Size", "尺码" }, { "Quantity", "数量" }
                 }, true);
             }
         }
