@@ -55,15 +55,16 @@ namespace Torvoza.Fgs.EipClient.Tests
             using (Form form = Ui.Open())
             {
                 Ui.Query(form, Bill);
+                ((DataTable)Ui.Get<GridView>(form, "gvSizeDetail").GridControl.DataSource).Rows[1]["Color"] = "白,灰";
                 string file = Path.GetTempFileName();
                 BusinessCommon.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
                 string[] header = { "维修退仓", "单号," + Bill + ",日期,2026-12-01,供应商,S001,华美" };
                 Ui.MenuClick(form, "导出", "横向导出");
                 Assert.Equal(header.Concat(new[] { "货号,货品名称,颜色编号,颜色,内长,S,M,L,XL,数量,单价",
-                    "G1001,男式衬衫,01,黑色,,,1,1,,2,75.50", "G1001,男式衬衫,02,白色,,,1,,,1,75.50" }), File.ReadAllLines(file));
+                    "G1001,男式衬衫,01,黑色,,,1,1,,2,75.50", "G1001,男式衬衫,02,\"白,灰\",,,1,,,1,75.50" }), File.ReadAllLines(file));
                 Ui.Click(form, "导出");
                 Assert.Equal(header.Concat(new[] { "货号,货品名称,颜色编号,颜色,内长,尺码,数量,单价",
-                    "G1001,男式衬衫,01,黑色,,M,1,75.50", "G1001,男式衬衫,01,黑色,,L,1,75.50", "G1001,男式衬衫,02,白色,,M,1,75.50" }), File.ReadAllLines(file));
+                    "G1001,男式衬衫,01,黑色,,M,1,75.50", "G1001,男式衬衫,01,黑色,,L,1,75.50", "G1001,男式衬衫,02,\"白,灰\",,M,1,75.50" }), File.ReadAllLines(file));
             }
         }
 

@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
+using Torvoza.Common;
 using Torvoza.Eip;
 using Torvoza.Report.Core;
 using Xunit;
@@ -86,6 +89,23 @@ namespace Torvoza.Fgs.EipClient.Tests
                 Assert.Equal("数据采集", Ui.Db("SELECT Action FROM OperateLog ORDER BY LogID DESC LIMIT 1").Rows[0][0]);
                 Assert.Equal(new[] { "标签[1001010001]已在本维修退厂单中！" }, ReadFile(form, "1001010001,1"));
                 Assert.Equal(new object[] { 1 }, Goods(form, "Quantity"));
+            }
+            Dictionary<string, string> options = (Dictionary<string, string>)typeof(CacheManager).GetField("options", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            options["UseGoodsLabel"] = "0";
+            try
+            {
+                using (Form form = Ui.Open())
+                {
+                    Ui.Click(form, "新增");
+                    Ui.ChooseSupplier(form, "S001");
+                    Ui.Scan(form, "1001010001");
+                    ReadFile(form, "1001010002,1", "999,1");
+                    Assert.Equal(new object[] { 2 }, Goods(form, "Quantity"));
+                }
+            }
+            finally
+            {
+                options["UseGoodsLabel"] = "1";
             }
         }
 

@@ -99,7 +99,7 @@ namespace Torvoza.Eip
         }
 
         /// <summary>
-        /// 已审核的单据不能操作; 已记账的单据不能修改(记账修改除外)
+        /// 已审核的单据不能操作(记账修改除外); 已记账的单据不能修改
         /// </summary>
         public static bool BillCheckIsPosed(string table, string idField, string billId, bool isJzModify)
         {

@@ -11,12 +11,11 @@ using Torvoza.Fgs.Agent;
 namespace Torvoza.Eip
 {
     /// <summary>
-    /// 尺码明细窗体: 每个颜色/内长一行, 每个尺码一列; 确定后写回尺码明细与货品数量
+    /// 尺码明细窗体: 每个颜色/内长一行, 每个尺码一列; 本单据只扫描标签, 只能查看
     /// </summary>
     public class SizeDetailForm : Form
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
-        readonly Button btnOK = new Button { Text = "确定", DialogResult = DialogResult.OK };
         readonly DataRow goodsRow;
         readonly DataTable sizes;
         readonly string goodsDetailId;
@@ -49,11 +48,9 @@ namespace Torvoza.Eip
             }
             grid.DataSource = edit;
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 32 };
-            buttons.Controls.Add(btnOK);
-            buttons.Controls.Add(new Button { Text = "取消", DialogResult = DialogResult.Cancel, Left = 90 });
+            buttons.Controls.Add(new Button { Text = "取消", DialogResult = DialogResult.Cancel });
             Controls.Add(grid);
             Controls.Add(buttons);
-            AcceptButton = btnOK;
         }
 
         DataRow[] Lines()
@@ -78,29 +75,6 @@ namespace Torvoza.Eip
             grid.Columns["ColorID"].HeaderText = "颜色编号";
             grid.Columns["Color"].HeaderText = "颜色";
             grid.Columns["Long"].HeaderText = "内长";
-            btnOK.Enabled = ViewState != EditStatus.View;
-        }
-
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            base.OnFormClosing(e);
-            if (DialogResult != DialogResult.OK) return;
-            grid.EndEdit();
-            foreach (DataRow size in Lines()) size.Delete();
-            foreach (DataRow dr in edit.Rows)
-            {
-                int quantity = Enumerable.Range(1, sizeNames.Length).Sum(i => (int)ConvertService.ConvertToDecimal(dr["S" + i]));
-                if (quantity == 0) continue;
-                DataRow size = sizes.NewRow();
-                size[goodsDetailId] = goodsRow[goodsDetailId];
-                size["ColorID"] = dr["ColorID"];
-                size["Color"] = dr["Color"];
-                size["Long"] = dr["Long"];
-                size["Quantity"] = quantity;
-                for (int i = 1; i <= sizeNames.Length; i++) size["S" + i] = dr["S" + i];
-                sizes.Rows.Add(size);
-            }
-            goodsRow["Quantity"] = Lines().Sum(r => ConvertService.ConvertToDecimal(r["Quantity"]));
         }
     }
 

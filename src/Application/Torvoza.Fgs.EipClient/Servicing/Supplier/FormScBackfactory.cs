@@ -357,8 +357,11 @@ namespace Torvoza.Eip
                     }
                     return;
                 }
-                this.labelViewer1.MergeDataSource(dsPWMXBarcode, _DsMain.Tables[GOODDETAILTABLE],
-                    _DsMain.Tables[SIZEDETAIL], GOODSDETAILID);
+                if (labelViewer1 != null)
+                {
+                    this.labelViewer1.MergeDataSource(dsPWMXBarcode, _DsMain.Tables[GOODDETAILTABLE],
+                        _DsMain.Tables[SIZEDETAIL], GOODSDETAILID);
+                }
 
                 DataRow barcordNoRow = null;
                 DataRow drSize = null;
@@ -378,15 +381,18 @@ namespace Torvoza.Eip
                     formGridViewer.ShowDialog();
                 }
                 {
-                    labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), 
-                        _DsMain.Tables[GOODDETAILTABLE], _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);
-                    foreach (DataRow dr in _DsMain.Tables[GOODDETAILTABLE].Rows)
+                    if (labelViewer1 != null)
                     {
-                        labelViewer1.UpdateAppendFields(dr);
-                    }
-                    if (labelViewer1.IsHaveLabelRow())
-                    {
-                        this.SetGoodsDetailColumnsEdit();
+                        labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), 
+                            _DsMain.Tables[GOODDETAILTABLE], _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);
+                        foreach (DataRow dr in _DsMain.Tables[GOODDETAILTABLE].Rows)
+                        {
+                            labelViewer1.UpdateAppendFields(dr);
+                        }
+                        if (labelViewer1.IsHaveLabelRow())
+                        {
+                            this.SetGoodsDetailColumnsEdit();
+                        }
                     }
 
                     gvGoodsDetail_FocusedRowChanged(null, null);
@@ -1083,7 +1089,7 @@ namespace Torvoza.Eip
                 SetPrice(barcordNoRow, GenericObject.ConvertToString(barcordNoRow["Goods_No"]), -1, -1);
             }
 
-            if (goodsIntegrateInputer1.barcodeScan1.IsLabelScan)
+            if (labelViewer1 != null && goodsIntegrateInputer1.barcodeScan1.IsLabelScan)
             {
                 labelViewer1.MergeDataSource(goodsIntegrateInputer1.barcodeScan1.DtLable);
                 SetGoodsDetailColumnsEdit();
@@ -1091,7 +1097,7 @@ namespace Torvoza.Eip
             }
             else
             {
-                if (goodsIntegrateInputer1.barcodeScan1.IsLableScanMode())
+                if (labelViewer1 != null && goodsIntegrateInputer1.barcodeScan1.IsLableScanMode())
                 {
                     labelViewer1.AddRowsFromGoodsDetail(barcordNoRow, _DsMain.Tables[GOODDETAILTABLE],
                         _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);

@@ -50,7 +50,7 @@ namespace Torvoza.Eip.BillExchange
             List<string> lines = new List<string>
             {
                 bill.BillCaption,
-                "单号," + bill.BillID + ",日期," + (m[bill.BillDateFieldName] is DateTime d ? d.ToString("yyyy-MM-dd") : "") + ",供应商," + m["Supply_No"] + "," + m["Supply_Abv"]
+                "单号," + bill.BillID + ",日期," + (m[bill.BillDateFieldName] is DateTime d ? d.ToString("yyyy-MM-dd") : "") + ",供应商," + m["Supply_No"] + "," + Csv(m["Supply_Abv"])
             };
             List<DataRow> goods = bill.DsMain.Tables[bill.GoodsDetailTableName].Select().ToList();
             Dictionary<string, string[]> sizeNames = goods.Select(g => ConvertService.ConvertToString(g["Size_Class"])).Distinct()
@@ -62,7 +62,7 @@ namespace Torvoza.Eip.BillExchange
                 string[] names = sizeNames[ConvertService.ConvertToString(g["Size_Class"])];
                 foreach (DataRow s in bill.DsMain.Tables[bill.SizeDetailTableName].Select(bill.GoodsDetailIDFieldName + " = '" + g[bill.GoodsDetailIDFieldName] + "'"))
                 {
-                    string line = g["Goods_No"] + "," + g["Goods_Name"] + "," + s["ColorID"] + "," + s["Color"] + "," + s["Long"] + ",";
+                    string line = g["Goods_No"] + "," + Csv(g["Goods_Name"]) + "," + s["ColorID"] + "," + Csv(s["Color"]) + "," + s["Long"] + ",";
                     if (horizontal)
                     {
                         lines.Add(line + string.Join(",", columns.Select(c => Array.IndexOf(names, c) is int i && i >= 0 ? ConvertService.ConvertToString(s["S" + (i + 1)]) : ""))
@@ -76,6 +76,15 @@ namespace Torvoza.Eip.BillExchange
                 }
             }
             File.WriteAllLines(dialog.FileName, lines, Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// 含逗号、引号或换行的字段加引号
+        /// </summary>
+        static string Csv(object value)
+        {
+            string text = value.ToString();
+            return text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
         }
     }
 }
