@@ -26,7 +26,7 @@ namespace Torvoza.Eip
         public event EventHandler<CommonCustomerEventArgs> OpenSizeDetailFormEvent;
 
         /// <summary>
-        /// 打开当前货品行的尺码明细窗体; 确定时返回 true
+        /// 打开当前货品行的尺码明细窗体(只能查看, 返回 false)
         /// </summary>
         public bool OpenSizeDetailForm(GridView goodsView, GridView sizeView, DataTable sizes, EditStatus status, string goodsDetailId)
         {
@@ -35,10 +35,9 @@ namespace Torvoza.Eip
             using (SizeDetailForm form = new SizeDetailForm(goods, sizes, goodsDetailId) { ViewState = status })
             {
                 OpenSizeDetailFormEvent?.Invoke(this, new CommonCustomerEventArgs { Value = form });
-                if (form.ShowDialog(goodsView.GridControl.FindForm()) != DialogResult.OK) return false;
+                form.ShowDialog(goodsView.GridControl.FindForm());
             }
-            BusinessCommon.BillShowDetail(goodsView, sizeView, goodsDetailId);
-            return true;
+            return false;
         }
 
         /// <summary>

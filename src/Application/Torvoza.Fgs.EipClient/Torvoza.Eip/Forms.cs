@@ -11,7 +11,7 @@ using Torvoza.Fgs.Agent;
 namespace Torvoza.Eip
 {
     /// <summary>
-    /// 尺码明细窗体: 每个颜色/内长一行, 每个尺码一列; 本单据只扫描标签, 只能查看
+    /// 尺码明细窗体: 每个颜色/内长一行, 每个尺码一列; 只显示, 不写回单据
     /// </summary>
     public class SizeDetailForm : Form
     {
