@@ -486,8 +486,8 @@ namespace Torvoza.Eip
             this.KeyPreview = true;
             this.Name = "FormScBackfactory";
             this.Text = "维修退厂";
-            this.Load += new System.EventHandler(this.FormScBackstore_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormScBackstore_KeyDown);
+            this.Load += new System.EventHandler(this.FormScBackfactory_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormScBackfactory_KeyDown);
             this.Controls.SetChildIndex(this.xtraTabControl1, 0);
             this.xtraTabPage2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.xtraTabControl1)).EndInit();

@@ -543,17 +543,17 @@ namespace Torvoza.Eip
             this.BindingContext[_DsMain.Tables[MAINTABLE]].EndCurrentEdit();
             if (!CheckBeforeSave()) return;
             DataRow dr = _DsMain.Tables[MAINTABLE].Rows[0];
-            bool bIsNew = false;
+            bool bIsModify = false;
             if (CurrentEditStatus == EditStatus.Modify)
             {
-                bIsNew = true;
+                bIsModify = true;
                 BusinessCommon.SetOperatorAndDate(dr, _IsJzModify);
             }
 
             BusinessControlComm.BillSetGoodsLabel(_DsMain, labelViewer1);
             _DsMain.AcceptChanges();
 
-            String id = Torvoza.Fgs.Agent.ScBackfactory.Save(_DsMain, bIsNew, txtBackID.Text, GlobalObject.UserID);
+            String id = Torvoza.Fgs.Agent.ScBackfactory.Save(_DsMain, bIsModify, txtBackID.Text, GlobalObject.UserID);
             if (this.txtBackID.Text.Trim() == "新增状态")
             {
                 this.txtBackID.Text = id;
@@ -572,7 +572,7 @@ namespace Torvoza.Eip
 
             this.CurrentEditStatus = EditStatus.View;
             SetControlStatus(CurrentEditStatus);
-            if (this._IsJzModify || bIsNew) ShowOperatInfo();
+            if (this._IsJzModify || bIsModify) ShowOperatInfo();
             Reset();
             BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "保存", txtBackID.Text.Trim(), "");
         }
@@ -672,7 +672,7 @@ namespace Torvoza.Eip
         /// <summary>
         /// 窗体载入
         /// </summary>
-        private void FormScBackstore_Load(object sender, EventArgs e)
+        private void FormScBackfactory_Load(object sender, EventArgs e)
         {
             labelViewer1 = BusinessControlComm.InitLabelViewerControl(this);
             if (labelViewer1 != null)
@@ -1229,7 +1229,7 @@ namespace Torvoza.Eip
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormScBackstore_KeyDown(object sender, KeyEventArgs e)
+        private void FormScBackfactory_KeyDown(object sender, KeyEventArgs e)
         {
             this.goodsIntegrateInputer1.SwitchInput(e);
             if (e.KeyCode == Keys.F8)
