@@ -36,17 +36,3 @@ namespace Regent.Generic
         }
     }
 }
-
-namespace Regent.Common
-{
-    public static class Utility
-    {
-        /// <summary>
-        /// 单据货品表转为货号参数表
-        /// </summary>
-        public static DataTable ConvertBillGoodsTableParamater(DataTable goods)
-        {
-            return new DataView(goods, "", "", DataViewRowState.CurrentRows).ToTable(true, "Goods_No");
-        }
-    }
-}

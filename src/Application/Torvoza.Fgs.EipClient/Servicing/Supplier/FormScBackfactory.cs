@@ -380,38 +380,27 @@ namespace Torvoza.Eip
                     formGridViewer.FieldListStrings = "Barcode,Quantity,Message";
                     formGridViewer.ShowDialog();
                 }
+                if (labelViewer1 != null)
                 {
-                    if (labelViewer1 != null)
+                    labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), 
+                        _DsMain.Tables[GOODDETAILTABLE], _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);
+                    foreach (DataRow dr in _DsMain.Tables[GOODDETAILTABLE].Rows)
                     {
-                        labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), 
-                            _DsMain.Tables[GOODDETAILTABLE], _DsMain.Tables[SIZEDETAIL], GOODSDETAILID, false);
-                        foreach (DataRow dr in _DsMain.Tables[GOODDETAILTABLE].Rows)
-                        {
-                            labelViewer1.UpdateAppendFields(dr);
-                        }
-                        if (labelViewer1.IsHaveLabelRow())
-                        {
-                            this.SetGoodsDetailColumnsEdit();
-                        }
+                        labelViewer1.UpdateAppendFields(dr);
                     }
-
-                    gvGoodsDetail_FocusedRowChanged(null, null);
-                    BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "数据采集", txtBackID.Text.Trim(), "");
+                    if (labelViewer1.IsHaveLabelRow())
+                    {
+                        this.SetGoodsDetailColumnsEdit();
+                    }
                 }
+
+                gvGoodsDetail_FocusedRowChanged(null, null);
+                BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "数据采集", txtBackID.Text.Trim(), "");
             }
         }
 
         private void RecalPrice(DataTable dtCalGoods)
         {
-            DataTable dtInvDetail = null;
-            if (dtInvDetail == null)
-            {
-                dtInvDetail = Regent.Common.Utility.ConvertBillGoodsTableParamater(_DsMain.Tables[GOODDETAILTABLE]);
-            }
-            else
-            {
-                dtInvDetail = Regent.Common.Utility.ConvertBillGoodsTableParamater(dtCalGoods);
-            }
             foreach (DataRow row in _DsMain.Tables[GOODDETAILTABLE].Rows)
             {
                 if (row.RowState == DataRowState.Deleted)
@@ -490,9 +479,6 @@ namespace Torvoza.Eip
                     {
                         ExceptionHelper.ShowMessage(BusinessCommon.GetExceptionMessage(ex.Message), LanguageManager.GetLanguage("", "", "错误"), ex.ToString());
                     }
-                }
-                else
-                {
                 }
             }
             else
@@ -864,7 +850,6 @@ namespace Torvoza.Eip
             if (businessControlComm.OpenSizeDetailForm(gvGoodsDetail, gvSizeDetail,
                 _DsMain.Tables[SIZEDETAIL], CurrentEditStatus, GOODSDETAILID))
             {
-                string goodsNo = ConvertService.ConvertToString(gvGoodsDetail.GetFocusedRowCellValue("Goods_No"));
                 if (goodsIntegrateInputer1.barcodeScan1.IsLableScanMode())
                 {
                     labelViewer1.AddRowsFromGoodsDetail(gvGoodsDetail.GetFocusedDataRow(), _DsMain.Tables[GOODDETAILTABLE],
@@ -878,7 +863,6 @@ namespace Torvoza.Eip
         /// </summary>
         void businessControlComm_OpenSizeDetailFormEvent(object sender, CommonCustomerEventArgs e)
         {
-            string goodsNo = ConvertService.ConvertToString(gvGoodsDetail.GetFocusedRowCellValue("Goods_No"));
             if ((labelViewer1 != null && labelViewer1.IsHaveLabelRow()) || goodsIntegrateInputer1.barcodeScan1.OnlyLabelScan || _IsJzModify)
             {
                 ((SizeDetailForm)e.Value).ViewState = EditStatus.View;
@@ -1108,7 +1092,6 @@ namespace Torvoza.Eip
         private void SetPrice(DataRow currentRow, string goodsNo, decimal priceInput, decimal discountInput)
         {
             decimal price = 0;
-            decimal dpPrice = ConvertService.ConvertToDecimal(currentRow["DpPrice"]);
             DataTable dtPlan = null;
             if (priceInput != -1)
             {
