@@ -15,7 +15,7 @@ namespace Torvoza.Fgs.EipClient.Tests
     public class BillEntryTests
     {
         [Fact]
-        public void J3_NewBillTakesGoodsOfItsSupplierOnly()
+        public void NewBillTakesGoodsOfItsSupplierOnly()
         {
             using (Form form = Ui.Open())
             {
@@ -51,7 +51,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J4_SaveStoresTheBillUnderANewIdAndListsIt()
+        public void SaveStoresTheBillUnderANewIdAndListsIt()
         {
             using (Form form = Ui.Open())
             {
@@ -90,7 +90,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J5_ModifyIsRefusedForAPostedBillAndCancelRestoresTheBill()
+        public void ModifyIsRefusedForAPostedBillAndCancelRestoresTheBill()
         {
             using (Form form = Ui.Open())
             {

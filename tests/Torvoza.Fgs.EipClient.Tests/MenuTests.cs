@@ -17,7 +17,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         const string Bill = "SB202612010001";
 
         [Fact]
-        public void J12_PrintPreviewsTheBillRaisesItsPrintCountAndManageListsTheReports()
+        public void PrintPreviewsTheBillRaisesItsPrintCountAndManageListsTheReports()
         {
             using (Form form = Ui.Open())
             {
@@ -50,7 +50,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J13_ExportWritesSizesAsColumnsOrAsLines()
+        public void ExportWritesSizesAsColumnsOrAsLines()
         {
             using (Form form = Ui.Open())
             {
@@ -76,7 +76,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J14_KeysToggleTheSizeGridAndInputerAndASavedLayoutComesBack()
+        public void KeysToggleTheSizeGridAndInputerAndASavedLayoutComesBack()
         {
             using (Form form = Ui.Open())
             {
@@ -104,7 +104,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J15_SupplierLinkAndListColumnOpenTheSuppliersRecord()
+        public void SupplierLinkAndListColumnOpenTheSuppliersRecord()
         {
             using (Form form = Ui.Open())
             {

@@ -35,7 +35,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J6_DeleteOneBillOrTheTickedOnesButNoPostedBill()
+        public void DeleteOneBillOrTheTickedOnesButNoPostedBill()
         {
             using (Form form = Ui.Open())
             {
@@ -54,7 +54,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J7_PostOneBillOrTheTickedOnes()
+        public void PostOneBillOrTheTickedOnes()
         {
             using (Form form = Ui.Open())
             {
@@ -72,7 +72,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J8_ChargeOrChangeOnlyThePricesOfAPostedBill()
+        public void ChargeOrChangeOnlyThePricesOfAPostedBill()
         {
             using (Form form = Ui.Open())
             {

@@ -43,7 +43,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J9_ScanAddsAndNegativeScanRemovesALabelOfTheSupplier()
+        public void ScanAddsAndNegativeScanRemovesALabelOfTheSupplier()
         {
             using (Form form = Ui.Open())
             {
@@ -77,7 +77,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J10_BarcodeFileAddsTheGoodLinesAndListsTheOthers()
+        public void BarcodeFileAddsTheGoodLinesAndListsTheOthers()
         {
             using (Form form = Ui.Open())
             {
@@ -124,7 +124,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J11_LabelsKeepTheirQuantitiesAreExportedAndDeletedOnlyWhileEdited()
+        public void LabelsKeepTheirQuantitiesAreExportedAndDeletedOnlyWhileEdited()
         {
             using (Form form = Ui.Open())
             {

@@ -12,7 +12,7 @@ namespace Torvoza.Fgs.EipClient.Tests
     public class StartTests
     {
         [Fact]
-        public void J1_StartShowsToolbarTabsAndLoadsSuppliers()
+        public void StartShowsToolbarTabsAndLoadsSuppliers()
         {
             using (Form form = Ui.Open())
             {
@@ -24,7 +24,7 @@ namespace Torvoza.Fgs.EipClient.Tests
         }
 
         [Fact]
-        public void J2_QueryListsBillsAndFocusShowsTheBill()
+        public void QueryListsBillsAndFocusShowsTheBill()
         {
             using (Form form = Ui.Open())
             {
