@@ -16,17 +16,11 @@ namespace Torvoza.Eip
     public class SizeDetailForm : Form
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
-        readonly DataRow goodsRow;
-        readonly DataTable sizes;
-        readonly string goodsDetailId;
         readonly DataTable edit = new DataTable();
         readonly string[] sizeNames;
 
         public SizeDetailForm(DataRow goodsRow, DataTable sizes, string goodsDetailId)
         {
-            this.goodsRow = goodsRow;
-            this.sizes = sizes;
-            this.goodsDetailId = goodsDetailId;
             Text = "尺码明细 - " + goodsRow["Goods_No"];
             Size = new Size(560, 300);
             StartPosition = FormStartPosition.CenterParent;
@@ -40,7 +34,7 @@ namespace Torvoza.Eip
             {
                 edit.Rows.Add(dr.ItemArray);
             }
-            foreach (DataRow size in Lines())
+            foreach (DataRow size in sizes.Select(goodsDetailId + " = '" + goodsRow[goodsDetailId] + "'"))
             {
                 DataRow dr = edit.Select("ColorID = '" + size["ColorID"] + "' AND [Long] = '" + size["Long"] + "'").FirstOrDefault()
                     ?? edit.Rows.Add(size["ColorID"], size["Color"], size["Long"]);
@@ -51,11 +45,6 @@ namespace Torvoza.Eip
             buttons.Controls.Add(new Button { Text = "取消", DialogResult = DialogResult.Cancel });
             Controls.Add(grid);
             Controls.Add(buttons);
-        }
-
-        DataRow[] Lines()
-        {
-            return sizes.Select(goodsDetailId + " = '" + goodsRow[goodsDetailId] + "'");
         }
 
         /// <summary>
